@@ -322,7 +322,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name;
-		public int buildIndex;
 	}
 
 	public enum LoadSceneMode { Single }
@@ -350,7 +349,7 @@ namespace UnityEngine.SceneManagement
 				if (!obj.Kept)
 					obj.Destroy();
 			int before = PlayerLoop.objects.Count;
-			activeScene = new Scene { name = buildList[index].name, buildIndex = index };
+			activeScene = new Scene { name = buildList[index].name };
 			buildList[index].build();
 			List<MonoBehaviour> added = PlayerLoop.objects.Skip(before).SelectMany(obj => obj.components).OfType<MonoBehaviour>().ToList();
 			added.ForEach(behaviour => PlayerLoop.Call(behaviour, "Awake"));
