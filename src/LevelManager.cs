@@ -82,7 +82,7 @@ public class LevelManager : MonoBehaviour
 		//------INITIALIZREA BUTOANELOR SIRENEI------//
 
 		//Pornim de la incerestatura, 0
-		for(int iter = 0; iter < (int)PlayerManager.MermaidData[PlayerManager.SelectedMermaid].Count; iter++)
+		for(int iter = 0; iter < PlayerManager.MermaidData[PlayerManager.SelectedMermaid].Count; iter++)
 		{
 			//ignoram categoriile care nu exista la sirena asta
 			if (Mermaid.Images[iter] == null)
@@ -135,7 +135,7 @@ public class LevelManager : MonoBehaviour
                         // space, while defaults use three spaces before the parenthesis; e.g.
                         // category 3, Index 4 loads "Makeup/3 (5)".
                         ResourceRequest req = Resources.LoadAsync<Sprite>(currentSceneName + iter + " (" + (PlayerManager.MermaidData[PlayerManager.SelectedMermaid][iter].Index + 1) + ")");
-                Debug.Log((currentSceneName + iter + " (" + (PlayerManager.MermaidData[PlayerManager.SelectedMermaid][iter].Index + 1) + ")"));
+                Debug.Log(currentSceneName + iter + " (" + (PlayerManager.MermaidData[PlayerManager.SelectedMermaid][iter].Index + 1) + ")");
 						while (!req.isDone)
 						{
 							yield return null;
@@ -502,7 +502,7 @@ public class LevelManager : MonoBehaviour
 	public static void ManageBeforeSS(bool isOn)
 	{
 		foreach(GameObject gameObj in instance.Hide){
-			gameObj.gameObject.SetActive(isOn);
+			gameObj.SetActive(isOn);
 		}
 	}
 

@@ -53,7 +53,6 @@ namespace UnityEngine
 			transform = AddComponent<Transform>();
 		}
 
-		public GameObject gameObject => this;
 		internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		internal bool Kept => kept || transform.parent != null && transform.parent.gameObject.Kept;
 
