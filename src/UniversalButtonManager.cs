@@ -37,14 +37,14 @@ public class UniversalButtonManager : MonoBehaviour
     void OnLevelFinishedLoading(Scene scene, LoadSceneMode mode)
     {
         GetGameObjects();
-        StartCoroutine(LoadAseets());
+        StartCoroutine(LoadAssets());
     }
 
     /// <summary>
     /// Both sprites are loaded one after the other on every scene load, and ManageSoundBtn runs
     /// only after both are assigned.
     /// </summary>
-    IEnumerator LoadAseets()
+    IEnumerator LoadAssets()
     {
         ResourceRequest CurrSprite = Resources.LoadAsync<Sprite>("Butoane/Btn_Volume_On");
         while (!CurrSprite.isDone)
@@ -86,8 +86,8 @@ public class UniversalButtonManager : MonoBehaviour
                 Application.OpenURL(PlayerManager._instance.PrivacyUrl);
             });
 
-            Button MoreApsBtn = GameObject.Find("MoreappsBtn").GetComponent<Button>();
-            MoreApsBtn.onClick.AddListener(() =>
+            Button MoreAppsBtn = GameObject.Find("MoreappsBtn").GetComponent<Button>();
+            MoreAppsBtn.onClick.AddListener(() =>
             {
                 Application.OpenURL(PlayerManager._instance.GameUrl);
             });
@@ -111,7 +111,7 @@ public class UniversalButtonManager : MonoBehaviour
                 if (!BannerControl.CanShowBannerAd)
                 {
                     return;
-                };
+                }
                 AudioManager.instance.PlayClip("categorii");
                 // MakeupScene continues to scene index 3, and DressupScene goes back to index 1.
                 if (SceneManager.GetActiveScene().name == "MakeupScene")
